@@ -315,13 +315,13 @@ namespace Ixlelin.UserPanel
 			AComponent oWebElement;
 			foreach(VContexts oZZCDF in oZZCDFS.ZZCDFS  )  
 			{
-				// The date test reads CDF_TP_CODE, while the check box and float tests read
-				// CDF_CODE. Any CDF that matches none of them becomes a text box.
+				// The field's type CDF_TP_CODE picks the control: D date, L check box, N float.
+				// Any CDF that matches none of them becomes a text box.
 				if(oZZCDF.getValue("CDF_TP_CODE") == "D")
 					oWebElement	= new  WebDateBox();
-				else if(oZZCDF.getValue("CDF_CODE") == "L")
+				else if(oZZCDF.getValue("CDF_TP_CODE") == "L")
 					oWebElement	= new  WebCheckBox();
-				else if(oZZCDF.getValue("CDF_CODE") == "N")
+				else if(oZZCDF.getValue("CDF_TP_CODE") == "N")
 					oWebElement	= new  WebFloatBox();
 				else
 					oWebElement	= new  WebTextBox();
