@@ -19,6 +19,14 @@ namespace Ixlelin.UserPanel.Tests
 		public static readonly string DbPath = Path.Combine(Dir, "App_Data", "UID02137A.db");
 		public static readonly string[] All = { "ACCESS", "ADDNEW", "UPDATE", "DELETE", "SECURITY_CODE" };
 
+		// A hosted application rooted here, so that the page reads the web.config beside it.
+		static Remarks()
+		{
+			AppDomain.CurrentDomain.SetData(".appPath", Dir);
+			AppDomain.CurrentDomain.SetData(".appVPath", "/");
+			AppDomain.CurrentDomain.SetData(".:!MonoAspNetHostedApp!:.", "yes");
+		}
+
 		// Signed-in block B1 of user U1, who holds these rights on UID02137A.
 		public static void NewDb(params string[] rights)
 		{
@@ -76,10 +84,6 @@ namespace Ixlelin.UserPanel.Tests
 			StringWriter writer = new StringWriter();
 			HttpContext context = new HttpContext(new HttpRequest("", "http://127.0.0.1/UID02137A.aspx", query), new HttpResponse(writer));
 			SessionStateUtility.AddHttpSessionStateToContext(context, session);
-			// The application root, where the host would find web.config.
-			AppDomain.CurrentDomain.SetData(".appPath", Dir);
-			AppDomain.CurrentDomain.SetData(".appVPath", "/");
-			AppDomain.CurrentDomain.SetData(".:!MonoAspNetHostedApp!:.", "yes");
 			HttpContext.Current = context;
 			new UID02137AUI().ProcessRequest(context);
 			return writer.ToString();
