@@ -402,7 +402,6 @@ namespace Ixlelin.Framework.UI
 	/// </summary>
 	public class Window : BLogic
 	{
-		private WebPanels _Panels;
 		private WebLookup _Lookup;
 		private XForm _Form;
 		private WebCellsPanel _WxfPanel;
@@ -416,7 +415,7 @@ namespace Ixlelin.Framework.UI
 		public XStatus WindowsStatus = new XStatus();
 		public List<LogisticException> Exceptions = new List<LogisticException>();
 
-		public void AddPanels(WebPanels panels) { _Panels = panels; }
+		public void AddPanels(WebPanels panels) { }
 		public void AddLookUp(WebLookup lookup) { _Lookup = lookup; }
 		public void AddWebForm(XForm form) { _Form = form; }
 		public void AddWxfPanel(WebCellsPanel panel) { _WxfPanel = panel; }
