@@ -134,7 +134,7 @@ public class UID02137AM : BLogic
 		oZZQLite.Make();
 		QueryRows Rows = new QueryRows(this.Trans);
 		Rows.CommandText=oZZQLite.SQLStatement;
-		Rows.Top=10;
+		Rows.Top=oStatement.Restrict;
 		Rows.Open();
 		Wxf oStreamFormat = new Wxf();
 		oStreamFormat.XDeclareStart();

@@ -206,6 +206,7 @@ namespace Ixlelin.UserPanel.Tests
 			Remarks.Add("A1", "apple", "red");
 			Remarks.Add("B2", "pear", "green");
 			Remarks.Add("C3", "pear", "blue");
+			for (int i = 0; i < 10; i++) Remarks.Add("D" + i, "more");
 			XEventArgs args = new XEventArgs();
 			args.Data["T1"] = "REMKTBM.REMK_NAME01";
 			args.Data["V1"] = "pea";
@@ -218,7 +219,8 @@ namespace Ixlelin.UserPanel.Tests
 			key.Split();
 			Assert.Equal("B2", key["REMK_CODE"]);
 			Assert.Equal(Entity("B2").PK_DATA, row["PK_DATA"]);
-			Assert.Equal(3, model.Search(new XEventArgs { Top = 20 }, Entity("")).Wxf.Rows.Count);
+			Assert.Equal(13, model.Search(new XEventArgs { Top = 20 }, Entity("")).Wxf.Rows.Count);
+			Assert.Equal(12, model.Search(new XEventArgs { Top = 11 }, Entity("")).Wxf.Rows.Count);
 		}
 
 		[Fact]
