@@ -35,7 +35,8 @@ INSERT INTO ZZCAPTION VALUES
 	('UID02137A', 'NotAccessRight', 'you may not open this page.'),
 	('UID02137A', 'NotAddnewRight', 'you may not add records.'),
 	('UID02137A', 'NotUpdateRight', 'you may not change records.'),
-	('UID02137A', 'NotDeleteRight', 'you may not delete records.');
+	('UID02137A', 'NotDeleteRight', 'you may not delete records.'),
+	('UID02137A', 'SystemError', 'the request failed and was not completed.');
 -- A signed-in block whose user holds the page's rights, for the start command to open.
 INSERT INTO ZZLIVEBLK VALUES ('DEMO', 'ADMIN', 'EN');
 INSERT INTO ZZDOCSRIGHT VALUES ('UID02137A', 'ADMIN', 'ACCESS'), ('UID02137A', 'ADMIN', 'ADDNEW'),

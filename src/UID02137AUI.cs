@@ -271,8 +271,8 @@ namespace Ixlelin.UserPanel
             }
             catch (LogisticException ex)
             {
-                 // Only LogisticException is surfaced to the page through Exceptions; any other
-                 // exception is only traced, so the user sees no message for it.
+                 // A LogisticException is shown on the page as it is; any other exception is
+                 // shown as SystemError, and its details go to the trace.
                  _UID02137AV.Exceptions.Add(ex);
                  ZZTrace.Error(ZFILE_NAME, ex);
                  try
@@ -286,13 +286,15 @@ namespace Ixlelin.UserPanel
             }
             catch (Exception ex)
             {
+                 _UID02137AV.Exceptions.Add(new LogisticException("UID02137A", "SystemError", ""));
                  ZZTrace.Error(ZFILE_NAME, ex);
                  try
                  {
                     this.Trans.RollBack();
                  }
-                 catch(Exception)
+                 catch(Exception objException)
                  {
+                     ZZTrace.Error(ZFILE_NAME, objException);
                  }
             }
             finally
