@@ -47,9 +47,9 @@ namespace Ixlelin.UserPanel
         public override void OnRetrieve(string cDefined_Code)
         {
             _XEventArgs.UDEF_CODE = cDefined_Code;
-            UID02137AE obj0001 = _UID02137AV.Entity;
+            UID02137AE objEntity = _UID02137AV.Entity;
             string cData = "";
-            Spliter @spr = null;
+            Spliter objSpliter = null;
             if ("LOOKUP" == cDefined_Code)
             {
                 // An empty option means no column was chosen, and the lookup falls back to
@@ -97,12 +97,12 @@ namespace Ixlelin.UserPanel
             {
                 // The options are pairs like "REMK_CODE=<base64 value>" separated by '|'. Values
                 // are Base64-decoded, matching the encoding PK_DATA uses.
-                @spr = new Spliter(_UID02137AV.ZZEventOpts);
-                @spr.Separator = '|';
-                @spr.Separatorb = '=';
-                @spr.DecodeBase64 = true;
-                @spr.Split();
-                obj0001.REMK_CODE = @spr["REMK_CODE"];
+                objSpliter = new Spliter(_UID02137AV.ZZEventOpts);
+                objSpliter.Separator = '|';
+                objSpliter.Separatorb = '=';
+                objSpliter.DecodeBase64 = true;
+                objSpliter.Split();
+                objEntity.REMK_CODE = objSpliter["REMK_CODE"];
             }
             else if ("ACTIVETAB" == cDefined_Code)
             {
@@ -113,11 +113,11 @@ namespace Ixlelin.UserPanel
                 oWebWxfPanel.VIEW_STATUS = _UID02137AV.ZZPanels.getVContexts("UID02137A", "view_status");
                 // The key must have been saved earlier as XREMK_CODE under this page key;
                 // otherwise the retrieve runs with whatever that slot holds.
-                obj0001.REMK_CODE = _UID02137AV.ZZPanels["UID02137A", "XREMK_CODE"];
+                objEntity.REMK_CODE = _UID02137AV.ZZPanels["UID02137A", "XREMK_CODE"];
             }
 
             ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE1 ");
-            UID02137AE retEntityObj = _UID02137AM.Retrieves(_XEventArgs, obj0001);
+            UID02137AE retEntityObj = _UID02137AM.Retrieves(_XEventArgs, objEntity);
 
             ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + retEntityObj.DATA_STATUS_CODE);
             foreach (LogisticException item in retEntityObj.Exceptions)
