@@ -140,8 +140,7 @@ public class UID02137AM : BLogic
 		oStreamFormat.XDeclareStart();
 		foreach(AttributeMapping attr in oZZQLite.AttributeMappings)
 		{
-			AttributeMapping _Attr = (AttributeMapping)attr;
-			oStreamFormat.XDeclare(_Attr);
+			oStreamFormat.XDeclare(attr);
 		}
 		oStreamFormat.XDeclareFinal();
 		ZZCOLUMN _zCol = new ZZCOLUMN();
@@ -156,11 +155,10 @@ public class UID02137AM : BLogic
 			j = 0;
 			foreach(AttributeMapping attr in oZZQLite.AttributeMappings)
 			{
-				AttributeMapping _Attr = (AttributeMapping)attr;
 				columnValue = Rows[j];
-				oStreamFormat[_Attr.Name]=columnValue;
-				_zCol.getDefault(_Attr.TableName, _Attr.ColumnName);
-				if (_zCol.PK_COLUMN_BIT) { if (vPK_DATA !="" ) vPK_DATA+="|"; vPK_DATA +=ZZGeneral.Base64Encoder(_Attr.ColumnName+"="+columnValue);}
+				oStreamFormat[attr.Name]=columnValue;
+				_zCol.getDefault(attr.TableName, attr.ColumnName);
+				if (_zCol.PK_COLUMN_BIT) { if (vPK_DATA !="" ) vPK_DATA+="|"; vPK_DATA +=ZZGeneral.Base64Encoder(attr.ColumnName+"="+columnValue);}
 				j++;
 			}
 		}
