@@ -185,41 +185,41 @@ public class UID02137AM : BLogic
 		_CriteriaRetrieve.Top = objEventArgs.Top;
 		//加入查詢條件
 		objCondition = _CriteriaRetrieve.NewCondition();
-		bool ZZOrerByAsc=_Setting.getBoolean("ZZOrderByAsc","YES");
+		bool ZZOrderByAsc=_Setting.getBoolean("ZZOrderByAsc","YES");
 		switch(objEventArgs.UDEF_CODE)
 		{
 		case "FIRST"://取得本頁第一筆資料
-			_CriteriaRetrieve.OrderBy("REMK_CODE",ZZOrerByAsc);
+			_CriteriaRetrieve.OrderBy("REMK_CODE",ZZOrderByAsc);
 			break;
 		case "LAST"://取得本頁最後一筆資料
-			_CriteriaRetrieve.OrderBy("REMK_CODE",!ZZOrerByAsc);
+			_CriteriaRetrieve.OrderBy("REMK_CODE",!ZZOrderByAsc);
 			break;
 		case "NEXT"://取得本頁下一筆資料
 			if (_Entity.P_DATA == "")
 			{
-				if (ZZOrerByAsc)
+				if (ZZOrderByAsc)
 					objCondition.GreaterThan("REMK_CODE", _Entity.REMK_CODE);
 				else
 					objCondition.LessThan("REMK_CODE", _Entity.REMK_CODE);
 			}
 			else
 			{
-				if (ZZOrerByAsc)
+				if (ZZOrderByAsc)
 					objCondition.GreaterThan("REMK_CODE",_Entity.P_DATA);
 				else
 					objCondition.LessThan("REMK_CODE",_Entity.P_DATA);
 			}
-			_CriteriaRetrieve.OrderBy("REMK_CODE",ZZOrerByAsc);
+			_CriteriaRetrieve.OrderBy("REMK_CODE",ZZOrderByAsc);
 			break;
 		case "PREV"://取得本頁上一筆資料
-			if (ZZOrerByAsc)
+			if (ZZOrderByAsc)
 				objCondition.LessThan("REMK_CODE", _Entity.REMK_CODE);
 			else
 				objCondition.GreaterThan("REMK_CODE", _Entity.REMK_CODE);
-			_CriteriaRetrieve.OrderBy("REMK_CODE",!ZZOrerByAsc);
+			_CriteriaRetrieve.OrderBy("REMK_CODE",!ZZOrderByAsc);
 			break;
 		case "CANCEL":
-			_CriteriaRetrieve.OrderBy("REMK_CODE",ZZOrerByAsc);
+			_CriteriaRetrieve.OrderBy("REMK_CODE",ZZOrderByAsc);
 			break;
 		case "LOOKUP"://查詢條件資訊
 			ZZTrace.Debug(ZFILE_NAME,"...LOOKUP_COLUMN_NAME...["+objEventArgs.Data["LOOKUP_COLUMN_NAME"]);
@@ -243,17 +243,17 @@ public class UID02137AM : BLogic
 					objCondition.Expression(column,LOOKUP_DATA);
 				k++;
 			}
-			_CriteriaRetrieve.OrderBy("REMK_CODE",ZZOrerByAsc);
+			_CriteriaRetrieve.OrderBy("REMK_CODE",ZZOrderByAsc);
 			break;
 		case "ACTIVETAB":
 			if (_Entity.REMK_CODE != "")
 				objCondition.Equals("REMK_CODE", _Entity.REMK_CODE);
-			_CriteriaRetrieve.OrderBy("REMK_CODE",ZZOrerByAsc);
+			_CriteriaRetrieve.OrderBy("REMK_CODE",ZZOrderByAsc);
 			break;
 		default:
 			if (_Entity.REMK_CODE != "")
 				objCondition.Equals("REMK_CODE", _Entity.REMK_CODE);
-			_CriteriaRetrieve.OrderBy("REMK_CODE",ZZOrerByAsc);
+			_CriteriaRetrieve.OrderBy("REMK_CODE",ZZOrderByAsc);
 			break;
 		}
 		//加入可檢視資料的權限條件
