@@ -325,42 +325,42 @@ public class UID02137AM : BLogic
 		_Entity = Verify(_Entity);
 		if (_Entity.Exceptions.Count>0) return _Entity;
 		//插入一筆新資料
-		REMKTBMEntity _Entitiy = new REMKTBMEntity();
+		REMKTBMEntity REMK_Entity = new REMKTBMEntity();
 		ZZHDKeyLib _ZZHDKeyLib = new ZZHDKeyLib();
 		_ZZHDKeyLib.Trans = Trans;
 		//檢查是否有同筆資料
-		_Entitiy.REMK_CODE = _Entity.REMK_CODE;
-		Trans.RetrieveEntity(_Entitiy);
-		if (_Entitiy.Verified)
+		REMK_Entity.REMK_CODE = _Entity.REMK_CODE;
+		Trans.RetrieveEntity(REMK_Entity);
+		if (REMK_Entity.Verified)
 		{
 			_Entity.Exceptions.Add( new LogisticException("REMK_CODE","DataExist",_Entity.REMK_CODE));
 			return _Entity;
 		}
-		_Entitiy.ZADD_DATE = DateTime.Now;
-		_Entitiy.ZADD_USER = ZZLOGON_ID;
+		REMK_Entity.ZADD_DATE = DateTime.Now;
+		REMK_Entity.ZADD_USER = ZZLOGON_ID;
 		_DataPermission.TABLE_NAME="REMKTBM";
 		_DataPermission.DataAccessRight();
-		_Entitiy.ZSECURITY_CODE1 =_DataPermission.ACCESS_AUTH.getValue("SECURITY_CODE1");
-		_Entitiy.ZSECURITY_CODE2 =_DataPermission.ACCESS_AUTH.getValue("SECURITY_CODE2");
-		_Entitiy.ZSECURITY_CODE3 =_DataPermission.ACCESS_AUTH.getValue("SECURITY_CODE3");
-		_Entitiy.ZSECURITY_CODE4 =_DataPermission.ACCESS_AUTH.getValue("SECURITY_CODE4");
-		_Entitiy.ZSECURITY_CODE5 =_DataPermission.ACCESS_AUTH.getValue("SECURITY_CODE5");
-		_Entitiy.ZSECURITY_CODE6 =_DataPermission.ACCESS_AUTH.getValue("SECURITY_CODE6");
-		_Entitiy.ZSECURITY_RIGHT =_DataPermission.ACCESS_AUTH.getInteger("SECURITY_RIGHT");
-		_Entity.UZADD_DATE = _Convert.ToDateTimeString(_Entitiy.ZADD_DATE);
-		_Entity.UZADD_USER = _Entitiy.ZADD_USER;
-		_Entity.UZCHG_DATE = _Convert.ToDateTimeString(_Entitiy.ZCHG_DATE);
-		_Entity.UZCHG_USER = _Entitiy.ZCHG_USER;
-		_Entity.USECURITY_CODE1 = _Entitiy.ZSECURITY_CODE1;
-		_Entity.USECURITY_CODE2 = _Entitiy.ZSECURITY_CODE2;
-		_Entity.USECURITY_CODE3 = _Entitiy.ZSECURITY_CODE3;
-		_Entity.USECURITY_CODE4 = _Entitiy.ZSECURITY_CODE4;
-		_Entity.USECURITY_CODE5 = _Entitiy.ZSECURITY_CODE5;
-		_Entity.USECURITY_CODE6 = _Entitiy.ZSECURITY_CODE6;
-		_Entitiy.REMK_CODE = _Entity.REMK_CODE;
-		_Entitiy.REMK_NAME01 = _Entity.REMK_NAME01;
-		_Entitiy.REMK_CONTENT = _Entity.REMK_CONTENT;
-		Trans.SaveChanges(_Entitiy);
+		REMK_Entity.ZSECURITY_CODE1 =_DataPermission.ACCESS_AUTH.getValue("SECURITY_CODE1");
+		REMK_Entity.ZSECURITY_CODE2 =_DataPermission.ACCESS_AUTH.getValue("SECURITY_CODE2");
+		REMK_Entity.ZSECURITY_CODE3 =_DataPermission.ACCESS_AUTH.getValue("SECURITY_CODE3");
+		REMK_Entity.ZSECURITY_CODE4 =_DataPermission.ACCESS_AUTH.getValue("SECURITY_CODE4");
+		REMK_Entity.ZSECURITY_CODE5 =_DataPermission.ACCESS_AUTH.getValue("SECURITY_CODE5");
+		REMK_Entity.ZSECURITY_CODE6 =_DataPermission.ACCESS_AUTH.getValue("SECURITY_CODE6");
+		REMK_Entity.ZSECURITY_RIGHT =_DataPermission.ACCESS_AUTH.getInteger("SECURITY_RIGHT");
+		_Entity.UZADD_DATE = _Convert.ToDateTimeString(REMK_Entity.ZADD_DATE);
+		_Entity.UZADD_USER = REMK_Entity.ZADD_USER;
+		_Entity.UZCHG_DATE = _Convert.ToDateTimeString(REMK_Entity.ZCHG_DATE);
+		_Entity.UZCHG_USER = REMK_Entity.ZCHG_USER;
+		_Entity.USECURITY_CODE1 = REMK_Entity.ZSECURITY_CODE1;
+		_Entity.USECURITY_CODE2 = REMK_Entity.ZSECURITY_CODE2;
+		_Entity.USECURITY_CODE3 = REMK_Entity.ZSECURITY_CODE3;
+		_Entity.USECURITY_CODE4 = REMK_Entity.ZSECURITY_CODE4;
+		_Entity.USECURITY_CODE5 = REMK_Entity.ZSECURITY_CODE5;
+		_Entity.USECURITY_CODE6 = REMK_Entity.ZSECURITY_CODE6;
+		REMK_Entity.REMK_CODE = _Entity.REMK_CODE;
+		REMK_Entity.REMK_NAME01 = _Entity.REMK_NAME01;
+		REMK_Entity.REMK_CONTENT = _Entity.REMK_CONTENT;
+		Trans.SaveChanges(REMK_Entity);
 		_Entity.DATA_STATUS_CODE="Verified";
 		return _Entity;
 	}
