@@ -95,8 +95,8 @@ namespace Ixlelin.UserPanel
         }
             else if ("PICKUP" == cDefined_Code)
             {
-                // The options are pairs like "REMK_CODE=<base64 value>" separated by '|'. Values
-                // are Base64-decoded, matching the encoding PK_DATA uses.
+                // The options are pieces separated by '|', each the Base64 of "REMK_CODE=<value>",
+                // as PK_DATA encodes it.
                 objSpliter = new Spliter(_UID02137AV.ZZEventOpts);
                 objSpliter.Separator = '|';
                 objSpliter.Separatorb = '=';
